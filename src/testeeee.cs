@@ -1,0 +1,23 @@
+using UnityEngine;
+
+
+public class testeeee : MonoBehaviour {
+
+
+	public float minimum = 10;
+	public float maximum = 20;
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+		// Lerp clamps t to 0..1, so x always stays between minimum and maximum.
+		transform.position = new Vector3(Mathf.Lerp(minimum, maximum, Time.deltaTime * 5),0, 0);
+		print ("" + transform.position.x);
+	
+	}
+}
