@@ -343,9 +343,8 @@ public class GameController_TLC2 : MonoBehaviour
 				}
 
 				// Two-digit seconds get "00:" and single digits "00:0". For example, 10.4 is cast
-				// to 10 and shows "00:10", 9.7 shows "00:09", and 0.5 shows nothing new because
-				// the text is only set above zero.
-				if (bomberTimer > 10) {
+				// to 10 and shows "00:10", 9.7 shows "00:09", and 0.5 shows "00:00".
+				if (bomberTimer >= 10) {
 
 					if (bomberTimer > 0)
 						BombTimer.transform.GetChild (0).gameObject.GetComponent<Text> ().text = "00:" + ((int)bomberTimer).ToString ();

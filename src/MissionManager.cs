@@ -399,7 +399,7 @@ public class MissionManager : MonoBehaviour {
 	/// </summary>
 	public void PauseToggle()
 	{
-		if(Application.loadedLevelName != "Level5_TLC"){
+		if(Application.loadedLevelName != "Level_TLC_5"){
 			print ( "Here!" );
 			isPaused = !isPaused;
 			pausedPanel.SetActive (isPaused);
@@ -501,6 +501,11 @@ public class MissionManager : MonoBehaviour {
 			
 		}
 		if (Application.loadedLevelName=="Level_TLC_2"){
+			if(asyncvar == null){
+				clickSound();
+				loadingRotator.SetActive ( true );
+				LoadLevel("Level_TLC_3");
+			}
 		}
 		
 		if (Application.loadedLevelName=="Level_TLC_3"){

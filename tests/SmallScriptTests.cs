@@ -61,11 +61,14 @@ public class SmallScriptTests : SceneTest {
 	}
 
 	[Fact]
-	public void BodyIsKinematicForThreeTenthsOfASecond () {
+	public void BodyMovesAtUnitSpeedAndIsKinematicForThreeTenthsOfASecond () {
 		Engine.Open ("Physics");
 		GameObject ball = new GameObject ("ball");
 		Rigidbody body = ball.AddComponent<Rigidbody> ();
 		velocityMinimizer script = ball.AddComponent<velocityMinimizer> ();
+		body.velocity = new Vector3 (3, 4, 0);
+		Engine.Step (1 / 30f);
+		Assert.Equal (new Vector3 (0.6f, 0.8f, 0), body.velocity);
 		script.Invoke ("off", 0);
 		Run (0.1f);
 		Assert.True (body.isKinematic);
