@@ -13,6 +13,7 @@ public class ErrorMessageHandler : MonoBehaviour {
 
 	public void SetErrorMessage(string ierrorMsg) {
 		m_ErrorText.text = ierrorMsg;
+		StopAllCoroutines();
 		// Activate before StartCoroutine, since Unity refuses to start coroutines on an inactive
 		// object.
 		this.gameObject.SetActive(true);

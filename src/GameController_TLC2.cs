@@ -497,9 +497,11 @@ public class GameController_TLC2 : MonoBehaviour
 					AdsManager.Instance.hideBanner ();
 				}
 
-				EventSystemGO.GetComponent<VRInputModule> ().enabled = true;
-				EventSystemGO.GetComponent<TouchInputModule> ().enabled = false;
-				EventSystemGO.GetComponent<StandaloneInputModule> ().enabled = false;
+				if (EventSystemGO) {
+					EventSystemGO.GetComponent<VRInputModule> ().enabled = true;
+					EventSystemGO.GetComponent<TouchInputModule> ().enabled = false;
+					EventSystemGO.GetComponent<StandaloneInputModule> ().enabled = false;
+				}
 			}
 
 			clickSound ();

@@ -698,7 +698,7 @@ public class MissionManager : MonoBehaviour {
 	/// </summary>
 	public void LoadLevel(string name){
 		asyncvar = Application.LoadLevelAsync(name);
-		Load ();
+		StartCoroutine (Load ());
 	}
 	
 	IEnumerator Load(){

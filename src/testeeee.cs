@@ -6,6 +6,7 @@ public class testeeee : MonoBehaviour {
 
 	public float minimum = 10;
 	public float maximum = 20;
+	float progress;
 
 	// Use this for initialization
 	void Start () {
@@ -16,7 +17,8 @@ public class testeeee : MonoBehaviour {
 	void Update () {
 
 		// Lerp clamps t to 0..1, so x always stays between minimum and maximum.
-		transform.position = new Vector3(Mathf.Lerp(minimum, maximum, Time.deltaTime * 5),0, 0);
+		progress += Time.deltaTime * 5;
+		transform.position = new Vector3(Mathf.Lerp(minimum, maximum, progress),0, 0);
 		print ("" + transform.position.x);
 	
 	}

@@ -51,12 +51,12 @@ public class SmallScriptTests : SceneTest {
 	}
 
 	[Fact]
-	public void LerpedXStaysBetweenMinimumAndMaximum () {
+	public void LerpedXTravelsFromMinimumToMaximum () {
 		Engine.Open ("Lerp");
 		testeeee script = new GameObject ("lerp").AddComponent<testeeee> ();
 		Engine.Step (1 / 30f);
 		Assert.InRange (script.transform.position.x, 10f, 20f);
-		Engine.Step (1);
+		Run (0.3f);
 		Assert.Equal (20f, script.transform.position.x);
 	}
 

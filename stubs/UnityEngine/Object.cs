@@ -132,6 +132,12 @@ namespace UnityEngine
 				Console.WriteLine ("Coroutine couldn't be started because the game object '" + gameObject.name + "' is inactive!");
 		}
 
+		// Stops this script's coroutines, not its Invokes.
+		public void StopAllCoroutines ()
+		{
+			Engine.routines.RemoveAll (r => r.owner == this && r.stopsWhenInactive);
+		}
+
 		public static void print (object message)
 		{
 			Console.WriteLine (message);
